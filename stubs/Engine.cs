@@ -1,8 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine) as the host that loads the game's scripts: its object model
-// (Object, GameObject, Component, MonoBehaviour, Transform) and its loop. Not the engine: nothing is drawn.
-// It calls the scripts' message methods by name, private ones included: Awake and OnEnable when an object
-// comes alive, Start before the first step, FixedUpdate and Update each step, OnDisable, OnDestroy, and the
-// Invoke'd methods and coroutines when their time comes. Collisions are not detected: the host delivers them.
+// Stand-in for the Unity engine (UnityEngine) as the host of the scripts: its objects and its loop, which calls
+// the scripts' message methods by name. Nothing is drawn, and collisions are delivered, not detected.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,7 +15,7 @@ namespace UnityEngine
         static double time;
         static bool loading;
 
-        // A fresh run, then the scene that build makes; as in a scene load, its fields are set before Awake.
+        // A fresh run, then the scene; as in a scene load, fields are set before Awake.
         public static void Load(Action build)
         {
             Reset();
@@ -29,8 +26,7 @@ namespace UnityEngine
                 Activate(go, true);
         }
 
-        // Clears every object, the clock, PlayerPrefs and the log, and sets every static of the scripts and of the
-        // services' stand-ins back to its default, as a new run of the game would find them.
+        // Clears objects, clock, PlayerPrefs, log, and the statics of the scripts and the services' stand-ins.
         public static void Reset()
         {
             var assemblies = objects.SelectMany(o => o.GetComponents<Component>()).Select(c => c.GetType().Assembly)
@@ -50,7 +46,7 @@ namespace UnityEngine
             Debug.logged.Clear();
         }
 
-        // Advances the clock by seconds of real time, scaled by Time.timeScale, in fixed steps.
+        // Advances the clock by seconds, scaled by Time.timeScale, in fixed steps.
         public static void Wait(float seconds)
         {
             double end = time + seconds * Time.timeScale;
@@ -79,7 +75,6 @@ namespace UnityEngine
             }
         }
 
-        // The object hit the other: OnCollisionEnter goes to each of its scripts.
         public static void Collide(GameObject obj, GameObject other)
         {
             foreach (var b in obj.GetComponents<MonoBehaviour>())
@@ -118,7 +113,7 @@ namespace UnityEngine
                 Guard(() => method.Invoke(b, args));
         }
 
-        // As the engine's console does, a script's exception is logged and the run goes on.
+        // As in the engine, a script's exception is logged and the run goes on.
         static void Guard(Action action)
         {
             try { action(); }
@@ -239,7 +234,7 @@ namespace UnityEngine
         public void StartCoroutine(IEnumerator routine) => Engine.Resume(this, routine);
     }
 
-    // Positions add up along the parents; only an object's own angles turn its directions.
+    // Positions add up along the parents; only an object's own angles turn its directions (z, then x, then y).
     public class Transform : Component, IEnumerable
     {
         readonly List<Transform> children = new List<Transform>();
@@ -266,7 +261,6 @@ namespace UnityEngine
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
-        // Turns a local direction by the angles about z, then x, then y, as the engine does.
         public Vector3 TransformDirection(Vector3 v)
         {
             var r = localEulerAngles * (MathF.PI / 180);

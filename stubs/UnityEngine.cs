@@ -1,7 +1,5 @@
-// Stand-in for the Unity engine's script API (UnityEngine), beside the host in Engine.cs: only the members that
-// the game's scripts call. Physics stays plain: an impulse changes a body's velocity (mass 1), and each fixed
-// step moves a body that is not kinematic by its velocity, with gravity when useGravity and drag slowing it.
-// Nothing is drawn or heard: meshes, particles and sounds keep their state and log what they do.
+// Stand-in for the Unity engine's script API (UnityEngine): the members the scripts call. Plain physics: an
+// impulse changes velocity (mass 1); a fixed step moves a body by it, with gravity and drag. Nothing is drawn.
 using System;
 using System.Collections.Generic;
 
