@@ -126,22 +126,18 @@ public static class Program
             Call(Take(words), words[0], words.Skip(1).ToArray());
     }
 
-    // As a button or an animation event does: the method on each of the object's scripts that has it.
+    // As a button does: the method on the first of the object's scripts that has it.
     static void Call(GameObject go, string methodName, string[] arguments)
     {
-        var calls = go.GetComponents<MonoBehaviour>().Select(b => (b, method: b.GetType().GetMethod(methodName)))
-            .Where(c => c.method != null).ToList();
-        if (calls.Count == 0)
-            throw new ArgumentException(go.name + " has no method " + methodName);
-        foreach (var (b, method) in calls)
-        {
-            var values = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum
-                ? Enum.Parse(p.ParameterType, arguments[i])
-                : Convert.ChangeType(arguments[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-            var result = method.Invoke(b, values);
-            if (method.ReturnType != typeof(void))
-                Console.WriteLine(b.GetType().Name + "." + methodName + ": " + result);
-        }
+        var script = go.GetComponents<MonoBehaviour>().FirstOrDefault(b => b.GetType().GetMethod(methodName) != null)
+            ?? throw new ArgumentException(go.name + " has no method " + methodName);
+        var method = script.GetType().GetMethod(methodName);
+        var values = method.GetParameters().Select((p, i) => p.ParameterType.IsEnum
+            ? Enum.Parse(p.ParameterType, arguments[i])
+            : Convert.ChangeType(arguments[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        var result = method.Invoke(script, values);
+        if (method.ReturnType != typeof(void))
+            Console.WriteLine(script.GetType().Name + "." + methodName + ": " + result);
     }
 
     static void Show(GameObject go)
@@ -153,7 +149,7 @@ public static class Program
             {
                 var value = member is FieldInfo f ? f.GetValue(c) : ((PropertyInfo)member).GetValue(c);
                 Console.WriteLine("  " + c.GetType().Name + "." + member.Name + " = "
-                    + (value is IEnumerable list && !(value is string) ? string.Join(", ", list.Cast<object>()) : value));
+                    + (value is IList list ? string.Join(", ", list.Cast<object>()) : value));
             }
     }
 }

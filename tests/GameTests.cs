@@ -5,10 +5,14 @@ using UnityEngine.Purchasing;
 using GoogleMobileAds.Api;
 using Xunit;
 
-// Each test starts from a fresh scene, built as the example builds it; Engine.Wait(0) runs Start.
+// Each test starts from a fresh scene, built as the example builds it, and started.
 public class GameTests
 {
-    public GameTests() => Program.Build();
+    public GameTests()
+    {
+        Program.Build();
+        Engine.Wait(0);
+    }
 
     static GameObject Find(string name) => Engine.objects.Find(o => o.name == name);
     static string Last(string prefix) => Debug.logged.Last(line => line.StartsWith(prefix));
@@ -16,7 +20,6 @@ public class GameTests
     [Fact]
     public void StagesShowTheirPanelAndTheBannerOnlyInGame()
     {
-        Engine.Wait(0);
         var game = GameController.instance;
         Assert.Equal(GameStates.waitingToStart, game.stateOfTheGame);
         foreach (var stage in new[] { GameStates.inGame, GameStates.oneMoreChance, GameStates.gameOver, GameStates.waitingToStart })
@@ -34,7 +37,6 @@ public class GameTests
     [Fact]
     public void InterstitialComesOnceTheCountReachesAdCounter()
     {
-        Engine.Wait(0);
         var ads = AdsManager.instance;
         for (int count = -1; count < 3; count++)
         {
@@ -63,7 +65,6 @@ public class GameTests
     [Fact]
     public void BannerIsRequestedAtTheBottomUnlessAdsAreRemoved()
     {
-        Engine.Wait(0);
         Assert.Contains("banner requested at Bottom", Debug.logged);
         AdsManager.instance.ShowBanner();
         Assert.Equal("banner shown", Last("banner"));
@@ -82,7 +83,6 @@ public class GameTests
     [Fact]
     public void OneMoreChanceRevivesOnlyAfterARewardedVideo()
     {
-        Engine.Wait(0);
         var game = GameController.instance;
         var ads = AdsManager.instance;
         void Offer()
@@ -117,6 +117,7 @@ public class GameTests
     [Fact]
     public void RemoveAdsOnlyOnceInitializedAndPaid()
     {
+        Program.Build();
         UnityPurchasing.pays = true;
         GameController.instance.buyAds();
         Assert.False(AdsManager.instance.adsBought());
@@ -139,7 +140,6 @@ public class GameTests
     [Fact]
     public void RestoreHandsBackOwnedProductsOnlyOnApple()
     {
-        Engine.Wait(0);
         UnityPurchasing.pays = true;
         GameController.instance.buyAds();
         PlayerPrefs.SetInt("ADSREMOVED", 0);
@@ -153,7 +153,6 @@ public class GameTests
     [Fact]
     public void LeaderboardShowsTopPlayers()
     {
-        Engine.Wait(0);
         GameController.instance.showLeaderboard();
         Assert.Equal("leaderboard " + GPGSIds.leaderboard_top_players + " shown", Debug.logged.Last());
     }
@@ -161,7 +160,6 @@ public class GameTests
     [Fact]
     public void AnimationEventsReachThePlayerAndSlice()
     {
-        Engine.Wait(0);
         var player = PlayerController.instance;
         var events = player.GetComponent<AnimationEvents>();
         var canHit = player.GetComponent<CanHitTheFruit>();
@@ -189,7 +187,6 @@ public class GameTests
     [Fact]
     public void FruitPiecesArePushedTwiceThenLaidInAFan()
     {
-        Engine.Wait(0);
         var piece = Find("Piece2");
         var body = piece.GetComponent<Rigidbody>();
         var force = piece.GetComponent<ApplyForce>();
@@ -221,7 +218,6 @@ public class GameTests
     [Fact]
     public void EnemyCollidersTurnOnForActiveChildrenOnly()
     {
-        Engine.Wait(0);
         var enemies = Find("Enemies");
         enemies.GetComponent<ActivateColliderOnEnemies>().activateColliderNow();
         Assert.Equal(new[] { true, true, false }, enemies.transform.Cast<Transform>().Select(t => t.GetComponent<SphereCollider>().enabled));
@@ -230,7 +226,6 @@ public class GameTests
     [Fact]
     public void CameraFollowsThePlayerDownOnlyAndShakes()
     {
-        Engine.Wait(0);
         var cam = Slice.instance.mainCam.transform;
         float y = cam.position.y;
         Engine.Wait(1);
@@ -240,13 +235,14 @@ public class GameTests
         Engine.Wait(0.5f);
         Assert.True(cam.position.y <= y);
 
-        cam.GetComponent<CameraShake>().magnitude = 0;
+        var follow = cam.GetComponent<CompleteCameraController>();
+        follow.shake = true;
         var still = cam.position;
-        Find("Shaker").GetComponent<CameraShakeScriptForObject>().shake();
         Engine.Wait(0.3f);
         Assert.Equal(still, cam.position);
-        Engine.Wait(1.1f);
-        Assert.False(cam.GetComponent<CameraShake>().enabled);
+        Find("Shaker").GetComponent<CameraShakeScriptForObject>().shake();
+        Engine.Wait(1.4f);
+        Assert.False(cam.GetComponent<CameraShake>().enabled || follow.shake);
         Assert.False(Find("LevelCompleteFade").activeSelf);
         Engine.Wait(0.1f);
         Assert.True(Find("LevelCompleteFade").activeSelf);
@@ -255,7 +251,6 @@ public class GameTests
     [Fact]
     public void LevelColoursPaintTheBackgroundAndBubbles()
     {
-        Engine.Wait(0);
         PlayerPrefs.SetInt(PLAYERPREFKEYS.LevelNumberForMaterials.ToString(), 2);
         var bubbles = Find("Bubbles");
         bubbles.SetActive(false);
