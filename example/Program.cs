@@ -31,6 +31,7 @@ public static class Program
     {
         Engine.Load(() =>
         {
+            // Scripts start in this order: the banner is requested before GameController hides it in waitingToStart.
             var ads = Make("AdsManager").AddComponent<AdsManager>();
             ads.useBanner = ads.useRewardedVideo = true;
             ads.adCounter = 3;
