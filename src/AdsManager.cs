@@ -284,6 +284,11 @@ public class AdsManager : MonoBehaviour {
         {
             rewardTheUser();
         }
+        else
+        {
+            dontRewardTheUser();
+        }
+        RequestRewardBasedVideo();
     }
 
     public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args)
@@ -307,12 +312,11 @@ public class AdsManager : MonoBehaviour {
         }
         else if (result == ShowResult.Skipped)
         {
-         
-
+            dontRewardTheUser();
         }
         else if (result == ShowResult.Failed)
         {
-
+            dontRewardTheUser();
         }
     }
 

@@ -94,15 +94,15 @@ public class GameTests
         Assert.Equal(GameStates.inGame, game.stateOfTheGame);
         Advertisement.result = ShowResult.Skipped;
         Offer();
-        Assert.Equal(GameStates.oneMoreChance, game.stateOfTheGame);
+        Assert.Equal(GameStates.gameOver, game.stateOfTheGame);
         Advertisement.result = ShowResult.Failed;
         Offer();
-        Assert.Equal(GameStates.oneMoreChance, game.stateOfTheGame);
+        Assert.Equal(GameStates.gameOver, game.stateOfTheGame);
 
-        Advertisement.noFill = true;
+        Advertisement.noFill = AdRequest.noFill = true;
         Assert.True(ads.isRewardedVideoAdLoaded());
         Offer();
-        Assert.Equal("rewarded video shown", Last("rewarded"));
+        Assert.Contains("rewarded video shown", Debug.logged);
         Assert.Equal(GameStates.inGame, game.stateOfTheGame);
 
         Assert.False(ads.isRewardedVideoAdLoaded());
