@@ -249,10 +249,6 @@ public class AdsManager : MonoBehaviour {
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        string type = args.Type;
-        double amount = args.Amount;
-
-
         canRewardTheUser = true;
 
     }
