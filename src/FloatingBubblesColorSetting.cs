@@ -4,8 +4,7 @@ public class FloatingBubblesColorSetting : MonoBehaviour
 {
    private void OnEnable() {
         var _color = gameObject.transform.GetComponent<ParticleSystem>().main;
-        Color _backColor = LevelManager.instance.GetColorForBubbles();
-        _color.startColor = _backColor;
+        _color.startColor = LevelManager.instance.GetColorForBubbles();
         gameObject.transform.GetComponent<ParticleSystem>().Play();
     }
 
